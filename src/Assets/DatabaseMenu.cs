@@ -132,7 +132,7 @@ public class DatabaseMenu : MonoBehaviour
     // activate buttons for theory, askisis
     public void theoryButtons()
     {
-        for (int i = 1; i < 6; i++)
+        for (int i = 1; i < 5; i++)
         {
             int hasDone = PlayerPrefs.GetInt("theory" + i);
             GameObject button = GameObject.Find("TheoryBG/Image/Container/" + (i + 1));
@@ -147,7 +147,7 @@ public class DatabaseMenu : MonoBehaviour
 
     public void askisisButtons()
     {
-        for (int i = 1; i < 6; i++)
+        for (int i = 1; i < 4; i++)
         {
             int hasDone = PlayerPrefs.GetInt("askisis" + i);
             GameObject button = GameObject.Find("AskisisBG/Image/Container/" + (i + 1));

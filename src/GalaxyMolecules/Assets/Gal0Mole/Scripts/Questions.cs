@@ -118,6 +118,10 @@ public class Questions : MonoBehaviour
             case ("nh3"): return "N + H";
             case ("co2"): return "C + O";
             case ("no2"): return "N + O";
+            case ("li3n"): return "Li + N";
+            case ("nah"): return "Na + H";
+            case ("ko2"): return "K + O";
+            case ("rbh"): return "Rb + H";
             case ("lithium"): return "Λίθιο (Li)";
             case ("sodium"): return "Νάτριο (Na)";
             case ("potassium"): return "Κάλιο (K)";
