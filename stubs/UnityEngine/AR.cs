@@ -1,4 +1,4 @@
-// Stand-in for AR Foundation (not its code): the device sees the marker cards laid on the table and reports them.
+// Stand-in for Unity's AR Foundation (not its code): the device sees the marker cards laid on the table and reports them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
