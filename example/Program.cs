@@ -143,7 +143,7 @@ static class Program
         }
         database.odigiesTog = Dialog("odigiesTheory", database, database.setOdigies, out database.odigiesTheory);
         database.odigiesTog2 = Dialog("odigiesAskisis", database, database.setOdigies2, out database.odigiesAskisis);
-        database.odigiesTog3 = Dialog("odigiesAR", database, database.setOdigies3, out database.odigiesAR);
+        database.odigiesTog3 = Dialog("odigiesAR", database, database.setOdigies3, out database.odigiesAR, Scene.sandboxLoad);
         var atom = Body("atom", 2);
         Set(atom, "proton", Prefab(Body("proton", 0).gameObject), "neutron", Prefab(Body("neutron", 0).gameObject), "electron", Prefab(Body("electron", 0).gameObject));
         Add<rotation>(atom.gameObject, "center", atom.transform);
@@ -153,15 +153,15 @@ static class Program
         Add<PopUpAnimation>(cube, "cube", cube);
     }
 
-    // An instruction dialog, hidden at first: its "don't show again" toggle and its OK button.
-    static Toggle Dialog(string name, DatabaseMenu database, UnityAction setOdigies, out GameObject dialog)
+    // An instruction dialog, hidden at first: its "don't show again" toggle and its OK button, which closes it, then goes on.
+    static Toggle Dialog(string name, DatabaseMenu database, UnityAction setOdigies, out GameObject dialog, params UnityAction[] then)
     {
         var shown = dialog = Go(name, null, false);
         var toggle = Go("Toggle", shown.transform).AddComponent<Toggle>();
         toggle.onValueChanged.AddListener(_ => setOdigies());
         var ok = Btn("OK", shown.transform, database.showOdigiesButton, () => shown.SetActive(false));
-        if (name == "odigiesAR")
-            ok.onClick.AddListener(Scene.sandboxLoad);
+        foreach (var call in then)
+            ok.onClick.AddListener(call);
         return toggle;
     }
 
