@@ -26,6 +26,9 @@ public class SandboxTests
             Assert.Null(App.Line(show, "periodic1"));
             Assert.NotNull(App.Line(app.Do("click UI/Back", "show"), "periodic1"));
         }
+        show = app.Do("camera 1.7 0 0", "click UI/Select", "remove table", "show");
+        Assert.Null(App.Line(show, "helium"));
+        Assert.Equal("removed", App.Text(show, "Info"));
 
         Assert.StartsWith("scene 0\n", app.Do("click UI/Exit", "show"));
         Assert.StartsWith("scene 0\n", app.Do("click Menu/AR", "click UI/Close", "show"));

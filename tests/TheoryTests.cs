@@ -30,6 +30,9 @@ public class TheoryTests
         Assert.Equal("2.4 Οξυγόνο", App.Text(show, "Subtitle"));
         Assert.Equal("Finish [on]", App.Line(show, "Finish"));
         Assert.Equal("Next [off]", App.Line(show, "Next"));
+        show = app.Do("remove marker", "show");
+        Assert.Null(App.Line(show, "chapter2.4"));
+        Assert.Equal("removed", App.Text(show, "Info"));
 
         Assert.StartsWith("scene 0\n", app.Do("click UI/Finish", "click Menu/Theory", "show"));
         Assert.Equal("3 [on]", App.Line(app.Do("show"), "3"));

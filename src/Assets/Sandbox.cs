@@ -86,7 +86,7 @@ public class Sandbox : MonoBehaviour
         // removed images: make animations inactive and print message
         foreach (ARTrackedImage trackedImage in eventArgs.removed)
         {
-            spawnedPrefabs[trackedImage.name].SetActive(false);
+            spawnedPrefabs[SelectionManager.selection].SetActive(false);
             text.SetText("removed");
         }
     }

@@ -131,7 +131,7 @@ public class TheoryFunc : MonoBehaviour
         }
         foreach (ARTrackedImage trackedImage in eventArgs.removed)
         {
-            spawnedPrefabs[trackedImage.name].SetActive(false);
+            spawnedPrefabs["chapter" + Theory.theoryChapter.ToString() + "." + currentAugmentation.ToString()].SetActive(false);
             text.SetText("removed", true);
         }
     }
