@@ -131,7 +131,7 @@ public class Questions : MonoBehaviour
     }
     void Finish()
     {
-        float scorePercentage = (float)score / (float)qAmount * 100;
+        float scorePercentage = (float)score / qAmount * 100;
         
         
         
