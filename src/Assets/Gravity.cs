@@ -14,7 +14,7 @@ public class Gravity : MonoBehaviour
     private void Awake()
     {
         StartCoroutine(updateOff());
-        gravityTransform.localPosition = new Vector3(0, 0, 0);
+        gravityTransform.localPosition = Vector3.zero;
         for (int i = 0; i<protons; i++)
         {
             GameObject gameObjectP = Instantiate(proton, Random.insideUnitSphere * 5, Quaternion.identity);
