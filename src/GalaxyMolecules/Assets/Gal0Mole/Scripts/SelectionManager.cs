@@ -33,9 +33,8 @@ public class SelectionManager : MonoBehaviour
             if (selectionTrans != null)
             {
                 var selectionRenderer = selectionTrans.GetComponent<Renderer>();
-                var selectionTransform = selectionTrans.GetComponent<Transform>();
                 selectionRenderer.material = defaultMat;
-                selectionTransform.localScale = selectionTransform.localScale / 2;
+                selectionTrans.localScale = selectionTrans.localScale / 2;
                 
                 selectButton.interactable = false;
                 title.text = "";    
@@ -49,13 +48,12 @@ public class SelectionManager : MonoBehaviour
                 if (selection.CompareTag(selectableTag))
                 {
                     var selectionRenderer = selection.GetComponent<Renderer>();
-                    var selectionTransform = selection.GetComponent<Transform>();
                     if (selectionRenderer != null)
                     {
                         
                         defaultMat = selectionRenderer.material;
                         selectionRenderer.material = selectedMat;
-                        selectionTransform.localScale = selectionTransform.localScale * 2;
+                        selection.localScale = selection.localScale * 2;
                         
                         selectButton.interactable = true;
                         Sandbox.pause = true;
