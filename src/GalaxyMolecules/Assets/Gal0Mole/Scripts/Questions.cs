@@ -137,17 +137,17 @@ public class Questions : MonoBehaviour
         
         for (int i = 0; i < results.Length; i++)
         {
-            Transform _r = resultsContainer.GetChild(i);
-            Text _r1 = _r.GetChild(1).gameObject.GetComponent<Text>();
-            Text _r2 = _r.GetChild(2).gameObject.GetComponent<Text>();
-            Text _r3 = _r.GetChild(3).gameObject.GetComponent<Text>();
+            Transform row = resultsContainer.GetChild(i);
+            Text resultLabel = row.GetChild(1).gameObject.GetComponent<Text>();
+            Text questionLabel = row.GetChild(2).gameObject.GetComponent<Text>();
+            Text answerLabel = row.GetChild(3).gameObject.GetComponent<Text>();
 
-            _r1.text = results[i];
-            _r2.text = "Ε: " + erwtiseis[i];
-            _r3.text = "Σωστή απάντηση: " + translate(apantiseis[i]);
+            resultLabel.text = results[i];
+            questionLabel.text = "Ε: " + erwtiseis[i];
+            answerLabel.text = "Σωστή απάντηση: " + translate(apantiseis[i]);
             
-            if (results[i] == "Σωστό") _r1.color = Color.green;
-            else _r1.color = Color.red;
+            if (results[i] == "Σωστό") resultLabel.color = Color.green;
+            else resultLabel.color = Color.red;
         }
         
         
